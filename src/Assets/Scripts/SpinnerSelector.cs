@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SpinnerSelector : MonoBehaviour
+{
+    public GameObject[] spinners;
+}
