@@ -468,7 +468,7 @@ public class GameManager : MonoBehaviour
                     Debug.Log("restart gain:" + gainedFromRestart);
                     var allGain = convertedGainedValueToBigInteger + gainedFromRestart;
                     PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
-                    PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
+                    PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) + allGain).ToString());
                     gained = 0;
                 }
             }
@@ -483,7 +483,7 @@ public class GameManager : MonoBehaviour
                     Debug.Log("restart gain:" + gainedFromRestart);
                     var allGain = convertedGainedValueToBigInteger + gainedFromRestart;
                     PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
-                    PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
+                    PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) + allGain).ToString());
                     gained = 0;
                 }
             }
@@ -498,7 +498,7 @@ public class GameManager : MonoBehaviour
                     Debug.Log("restart gain:" + gainedFromRestart);
                     var allGain = convertedGainedValueToBigInteger + gainedFromRestart;
                     PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
-                    PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
+                    PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) + allGain).ToString());
                     gained = 0;
                 }
             }
@@ -812,7 +812,7 @@ public class GameManager : MonoBehaviour
         }
 
         var seconds = PlayerPrefs.GetFloat("LastQuitTime");
-        var energyCountThatGainedInOneSec = ((instance.speed / 360f) * instance.energyMultiplier) * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f) + (PlayerPrefs.GetInt("RestartBonus")) / 100 * (instance.speed / 360f) * instance.energyMultiplier * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
+        var energyCountThatGainedInOneSec = ((instance.speed / 360f) * instance.energyMultiplier) * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f) + (long.Parse(PlayerPrefs.GetString("RestartBonus"))) / 100 * (instance.speed / 360f) * instance.energyMultiplier * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
         totalGainedOffline = seconds * energyCountThatGainedInOneSec / 2;
 
         Debug.LogWarning("EnergyCountThatGainedInOneSec:" + energyCountThatGainedInOneSec);

@@ -1,3 +1,4 @@
+using ScottGarland;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -87,7 +88,7 @@ public class PlazmaMarketManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("TotalPlazma") >= DOUBLE_ENERGY_COST)
         {
-            PlayerPrefs.SetFloat("TotalEnergy", PlayerPrefs.GetFloat("TotalEnergy") * 2);
+            PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) * 2).ToString());
             PlayerPrefs.SetInt("TotalPlazma", PlayerPrefs.GetInt("TotalPlazma") - DOUBLE_ENERGY_COST);
             GameManager.instance.totalPlazmaTxt.text = PlayerPrefs.GetInt("TotalPlazma").ToString();
         }
@@ -101,7 +102,7 @@ public class PlazmaMarketManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("TotalPlazma") >= MULTIPLY_BY_10_COST)
         {
-            PlayerPrefs.SetFloat("TotalEnergy", PlayerPrefs.GetFloat("TotalEnergy") * 10);
+            PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) * 10).ToString());
             PlayerPrefs.SetInt("TotalPlazma", PlayerPrefs.GetInt("TotalPlazma") - MULTIPLY_BY_10_COST);
             GameManager.instance.totalPlazmaTxt.text = PlayerPrefs.GetInt("TotalPlazma").ToString();
         }

@@ -144,6 +144,7 @@ public class UpgradeManager : MonoBehaviour
     #region UPGRADE FORCE
     public void UpgradeForce()
     {
+        UpgradeForceIEnum();
     }
 
     public void UpgradeForceIEnum()
@@ -211,6 +212,7 @@ public class UpgradeManager : MonoBehaviour
     #region UPGRADE MOMENTUM
     public void UpgradeMomentum()
     {
+        UpgradeMomentumIEnum();
     }
 
     public void UpgradeMomentumIEnum()
@@ -272,6 +274,7 @@ public class UpgradeManager : MonoBehaviour
     #region UPGRADE RESISTANCE
     public void UpgradeResistance()
     {
+        UpgradeResistanceIEnum();
     }
 
     public void UpgradeResistanceIEnum()
