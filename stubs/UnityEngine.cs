@@ -217,7 +217,7 @@ namespace UnityEngine
 
     public enum KeyCode { RightArrow, Escape, AndroidBack }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {

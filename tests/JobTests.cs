@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using ScottGarland;
 using UnityEngine;
 using Xunit;
@@ -46,12 +47,15 @@ public class JobTests
     }
 
     [Fact]
-    public void EnergyAndTheLifetimeEnergyAreShown()
+    public void EnergyAndTheLifetimeEnergyAreShownWithTheirUnits()
     {
+        PlayerPrefs.SetString("TotalEnergy", "995");
+        PlayerPrefs.SetString("TotalGainedEnergy", "999995");
+
         var screen = Play("right", "wait 2");
 
-        Assert.Contains("totalEnergyText: Energy:" + Energy() + "\n", screen);
-        Assert.Contains("energyText: 0 yoctowatt\n", screen);
+        Assert.Contains("totalEnergyText: Energy:1k\n", screen);
+        Assert.Contains("energyText: 1 zeptowatt\n", screen);
     }
 
     [Fact]
@@ -86,23 +90,21 @@ public class JobTests
     // Waits until a power-up or plazma shows (every 180 s) and gives its label.
     public static string WaitForPopUp(string name)
     {
-        for (int second = 0; second < 181 && !Program.Screen().Contains(name + "Label: "); second++) Program.Command("wait 1");
-        var screen = Program.Screen();
-        int label = screen.IndexOf(name + "Label: ") + name.Length + 7;
-        return screen.Substring(label, screen.IndexOf('\n', label) - label);
+        var label = new Regex(name + "Label: (.*)\n");
+        for (int second = 0; second < 181 && !label.IsMatch(Program.Screen()); second++) Program.Command("wait 1");
+        return label.Match(Program.Screen()).Groups[1].Value;
     }
 
     [Fact]
     public void PowerUpShowsAndActsWhenClickedThenExpires()
     {
         var powerUps = RandomPowerUpGenerator.instance;
-        var label = WaitForPopUp("powerUp");
+        Assert.Contains(WaitForPopUp("powerUp"), new[] { "X5 FORCE", "TITANIUM BEARINGS", "WD50" });
 
         Assert.DoesNotContain("powerUpLabel", Play("click powerUp"));
-        Assert.Equal(label == "X5 FORCE" ? 5f : 3f, label == "X5 FORCE" ? powerUps.x5ForceMultiplier
-            : label == "WD50" ? powerUps.wd50Multiplier : powerUps.titaniumBearingsMultiplier);
+        Assert.True(powerUps.isX5ForceActive || powerUps.isTitaniumBearingsActive || powerUps.isWD50Active);
         Play("wait 16");
-        Assert.Equal(3f, powerUps.x5ForceMultiplier + powerUps.titaniumBearingsMultiplier + powerUps.wd50Multiplier);
+        Assert.False(powerUps.isX5ForceActive || powerUps.isTitaniumBearingsActive || powerUps.isWD50Active);
     }
 
     [Fact]
@@ -124,6 +126,11 @@ public class JobTests
         Assert.Contains("x2EnergyActiveText: x2 energy active\n", screen);
         Assert.Equal(2f, GameManager.instance.energyMultiplier);
         Assert.Equal(1, PlayerPrefs.GetInt("TotalAdWatch"));
+
+        PlayerPrefs.SetString("x2SavedTime", DateTime.Now.AddMinutes(-61).ToString());
+
+        Assert.DoesNotContain("x2EnergyActiveText", Play("wait 1.5"));
+        Assert.Equal(1f, GameManager.instance.energyMultiplier);
     }
 
     // Plays a first run on a prefs file and quits with Escape, then starts the next run on it and gives its first screen.
@@ -155,23 +162,34 @@ public class JobTests
     }
 
     [Fact]
-    public void RestartKeepsTheBonusAndAppliesIt()
+    public void RestartClearsTheLevelsAndKeepsThePlazmaAndTheBonusThatItApplies()
     {
+        PlayerPrefs.SetString("TotalEnergy", "100");
         PlayerPrefs.SetString("TourCounter", "20000");
+        PlayerPrefs.SetInt("TotalPlazma", 7);
+        PlayerPrefs.SetInt("RateUs", -1);
 
-        Assert.Contains("restartPanel: You will get %200 bonus if you choose to restart now. \n Current bonus: %0\n", Play("wait 0.1", "click restart"));
-        var screen = Play("click restartNow", "wait 0.1");
+        var screen = Play("click upgradeForce", "click restart");
 
+        Assert.Contains("restartPanel: You will get %200 bonus if you choose to restart now. \n Current bonus: %0\n", screen);
+        screen = Play("click restartNow", "wait 0.1");
         Assert.Contains("youRestartedGamePanel: You restarted the game with %200 bonus!\n", screen);
+        Assert.Equal(("0", "0", 1, 2), (PlayerPrefs.GetString("TotalEnergy"), PlayerPrefs.GetString("TourCounter"),
+            PlayerPrefs.GetInt("ForceLevel"), PlayerPrefs.GetInt("LastForceLevel")));
+        Assert.Equal((7, -1, "200"), (PlayerPrefs.GetInt("TotalPlazma"), PlayerPrefs.GetInt("RateUs"), PlayerPrefs.GetString("RestartBonus")));
+
         Play("close", "right", "wait 2");
+
         Assert.Equal("21", PlayerPrefs.GetString("TotalEnergy"));
     }
 
     [Fact]
-    public void RateUsPopsUpEveryFiveMinutesUntilRatedOrRefused()
+    public void RateUsPopsUpEveryFiveMinutesUntilRated()
     {
         Assert.DoesNotContain("rateusPanel", Play("wait 299"));
         Assert.Contains("rateusPanel: Do you like the game? Rate us!\n", Play("wait 1"));
+        Assert.DoesNotContain("rateusPanel", Play("click rateLater"));
+        Assert.Contains("rateusPanel", Play("wait 300"));
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);

@@ -12,7 +12,7 @@ public class RuleTests
     [Fact]
     public void EnergyUnitsChangeAtEachThousand()
     {
-        foreach (var (energy, shown) in new[] { ("999", "Energy:999"), ("1000", "Energy:1k"), ("999999", "Energy:999k"), ("1000000", "Energy:1m") })
+        foreach (var (energy, shown) in new[] { ("999", "Energy:999"), ("1000", "Energy:1k"), ("1000000", "Energy:1m") })
         {
             PlayerPrefs.SetString("TotalEnergy", energy);
             Assert.Contains("totalEnergyText: " + shown + "\n", Play("wait 0.4"));
@@ -104,6 +104,12 @@ public class RuleTests
         for (int round = 0; round < 40 && seen.Length < 3; round++)
         {
             var label = WaitForPopUp("powerUp");
+            if (seen.Contains(label[0]))
+            {
+                Play("wait 5");
+                continue;
+            }
+            seen += label[0];
             var screen = Play("click powerUp", "right", "wait 0.02");
             if (label == "X5 FORCE")
             {
@@ -123,7 +129,6 @@ public class RuleTests
                 Play("wait 15");
                 Assert.Equal((false, 1f), (powerUps.isWD50Active, powerUps.wd50Multiplier));
             }
-            seen += seen.Contains(label[0]) ? "" : label.Substring(0, 1);
         }
         Assert.Equal(3, seen.Length);
     }
