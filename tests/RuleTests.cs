@@ -17,7 +17,7 @@ public class RuleTests
             PlayerPrefs.SetString("TotalEnergy", energy);
             Assert.Contains("totalEnergyText: " + shown + "\n", Play("wait 0.4"));
         }
-        foreach (var (energy, shown) in new[] { ("999999", "999 yoctowatt"), ("1000001", "1 zeptowatt") })
+        foreach (var (energy, shown) in new[] { ("999999", "999 yoctowatt"), ("1000000", "1 zeptowatt"), ("5000000000000000000", "5 nanowatt") })
         {
             PlayerPrefs.SetString("TotalGainedEnergy", energy);
             Assert.Contains("energyText: " + shown + "\n", Play("wait 0.1"));

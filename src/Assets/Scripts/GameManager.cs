@@ -703,27 +703,27 @@ public class GameManager : MonoBehaviour
             var toYoctowatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / 1000);
             energyText.text = toYoctowatt.ToString() + " yoctowatt";
         }
-        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) > YOCTO_WATT * 1000 && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000)
+        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) >= YOCTO_WATT * 1000 && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000)
         {
             var toZeptowatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / 1000000);
             energyText.text = toZeptowatt.ToString() + " zeptowatt";
         }
-        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) > YOCTO_WATT * 1000000 && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000000)
+        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) >= YOCTO_WATT * 1000000 && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000000)
         {
             var toAttowatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / 1000000000L);
             energyText.text = toAttowatt.ToString() + " attowatt";
         }
-        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) > YOCTO_WATT * 1000000000 && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000000000L)
+        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) >= YOCTO_WATT * 1000000000 && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000000000L)
         {
             var toFemtowatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / 1000000000000L);
             energyText.text = toFemtowatt.ToString() + " femtowatt";
         }
-        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) > YOCTO_WATT * 1000000000000L && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000000000000L)
+        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) >= YOCTO_WATT * 1000000000000L && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000000000000L)
         {
             var toPicowatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / 1000000000000000L);
             energyText.text = toPicowatt.ToString() + " picowatt";
         }
-        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) > YOCTO_WATT * 1000000000000000L && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000000000000000L)
+        else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) >= YOCTO_WATT * 1000000000000000L && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < new BigInteger("1000000000000000000000"))
         {
             var toNanowatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / 1000000000000000000L);
             energyText.text = toNanowatt.ToString() + " nanowatt";
