@@ -67,6 +67,7 @@ public class JobTests
 
         Assert.Contains("forceLevelText: 2\n", screen);
         Assert.Contains("forceUpgradePriceText: 82\n", screen);
+        Assert.Equal(2.2, GameManager.instance.currentSelectedSpinnerReferance.spinner_Force, 3);
         Assert.Contains("momentumLevelText: 2\n", screen);
         Assert.Contains("momentumUpgradePriceText: 53\n", screen);
         Assert.Contains("resistanceLevelText: 2\n", screen);
@@ -159,6 +160,15 @@ public class JobTests
         });
 
         Assert.Contains("comeBackBonusPanel: You got 37 energy from being offline!\n", screen);
+
+        screen = PlayAgain(() =>
+        {
+            PlayerPrefs.SetString("RestartBonus", "50");
+            Play("right", "wait 2");
+            Assert.Equal("10", PlayerPrefs.GetString("TotalEnergy"));
+        });
+
+        Assert.Contains("comeBackBonusPanel: You got 18 energy from being offline!\n", screen);
     }
 
     [Fact]

@@ -463,13 +463,13 @@ public class GameManager : MonoBehaviour
 
                 if (gained >= 1f)
                 {
-                    var gainedFromRestart = (new BigInteger(PlayerPrefs.GetString("RestartBonus")) / 100) * new BigInteger((long)gained);
+                    var gainedFromRestart = new BigInteger(PlayerPrefs.GetString("RestartBonus")) * new BigInteger((long)gained) / 100;
                     var convertedGainedValueToBigInteger = new BigInteger((long)gained);
                     Debug.Log("restart gain:" + gainedFromRestart);
                     var allGain = convertedGainedValueToBigInteger + gainedFromRestart;
                     PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
                     PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) + allGain).ToString());
-                    gained = 0;
+                    gained = (float)(double.Parse(PlayerPrefs.GetString("RestartBonus")) * (long)gained % 100 / (100 + double.Parse(PlayerPrefs.GetString("RestartBonus")))); //Restart bonus under one energy waits as spin for the next gain
                 }
             }
             else if (RandomPowerUpGenerator.instance.isTitaniumBearingsActive)
@@ -478,13 +478,13 @@ public class GameManager : MonoBehaviour
 
                 if (gained >= 1f)
                 {
-                    var gainedFromRestart = (new BigInteger(PlayerPrefs.GetString("RestartBonus")) / 100) * new BigInteger((long)gained);
+                    var gainedFromRestart = new BigInteger(PlayerPrefs.GetString("RestartBonus")) * new BigInteger((long)gained) / 100;
                     var convertedGainedValueToBigInteger = new BigInteger((long)gained);
                     Debug.Log("restart gain:" + gainedFromRestart);
                     var allGain = convertedGainedValueToBigInteger + gainedFromRestart;
                     PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
                     PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) + allGain).ToString());
-                    gained = 0;
+                    gained = (float)(double.Parse(PlayerPrefs.GetString("RestartBonus")) * (long)gained % 100 / (100 + double.Parse(PlayerPrefs.GetString("RestartBonus")))); //Restart bonus under one energy waits as spin for the next gain
                 }
             }
             else
@@ -493,13 +493,13 @@ public class GameManager : MonoBehaviour
 
                 if (gained >= 1f)
                 {
-                    var gainedFromRestart = (new BigInteger(PlayerPrefs.GetString("RestartBonus")) / 100) * new BigInteger((long)gained);
+                    var gainedFromRestart = new BigInteger(PlayerPrefs.GetString("RestartBonus")) * new BigInteger((long)gained) / 100;
                     var convertedGainedValueToBigInteger = new BigInteger((long)gained);
                     Debug.Log("restart gain:" + gainedFromRestart);
                     var allGain = convertedGainedValueToBigInteger + gainedFromRestart;
                     PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + allGain).ToString());
                     PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) + allGain).ToString());
-                    gained = 0;
+                    gained = (float)(double.Parse(PlayerPrefs.GetString("RestartBonus")) * (long)gained % 100 / (100 + double.Parse(PlayerPrefs.GetString("RestartBonus")))); //Restart bonus under one energy waits as spin for the next gain
                 }
             }
             if (RandomPowerUpGenerator.instance.isTitaniumBearingsActive)
@@ -812,7 +812,7 @@ public class GameManager : MonoBehaviour
         }
 
         var seconds = PlayerPrefs.GetFloat("LastQuitTime");
-        var energyCountThatGainedInOneSec = ((instance.speed / 360f) * instance.energyMultiplier) * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f) + (long.Parse(PlayerPrefs.GetString("RestartBonus"))) / 100 * (instance.speed / 360f) * instance.energyMultiplier * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
+        var energyCountThatGainedInOneSec = ((instance.speed / 360f) * instance.energyMultiplier) * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f) + (long.Parse(PlayerPrefs.GetString("RestartBonus"))) / 100f * (instance.speed / 360f) * instance.energyMultiplier * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
         totalGainedOffline = seconds * energyCountThatGainedInOneSec / 2;
 
         Debug.LogWarning("EnergyCountThatGainedInOneSec:" + energyCountThatGainedInOneSec);

@@ -78,10 +78,11 @@ public class UpgradeManager : MonoBehaviour
             modValue = 1;
         }
 
+        float prevForceMultiplier = forceUpgradeMultiplier;
         forceUpgradeMultiplier = ((modValue / 10f) * PlayerPrefs.GetInt("ForceLevel") + 1);
         PlayerPrefs.SetFloat("ForceUpgradeMultiplier", forceUpgradeMultiplier * tempUpgradeMultiplier); //TEMP -> 2 if scaling up the game level (every 10 levels level up)
 
-        GameManager.instance.currentSelectedSpinnerReferance.spinner_Force = forceUpgradeMultiplier;
+        GameManager.instance.currentSelectedSpinnerReferance.spinner_Force += forceUpgradeMultiplier - prevForceMultiplier;
     }
 
     private void FindMomentumUpgradeMultiplier(int tempMomentumMultiplier)
