@@ -12,7 +12,7 @@ using UnityEngine.Events;
 public class GameManager : MonoBehaviour
 {
 
-    #region cardamon_checker
+    #region Energy Units
     long YOCTO_WATT = 1000L;
     private long ZEPTO_WATT;
     private long ATTO_WATT;
