@@ -760,8 +760,8 @@ public class GameManager : MonoBehaviour
         }
         else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) >= new BigInteger("1000000000000000000000000000000000000000") && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < new BigInteger("1000000000000000000000000000000000000000000"))
         {
-            var toTeravatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / new BigInteger("1000000000000000000000000000000000000000"));
-            energyText.text = toTeravatt.ToString() + " terawatt";
+            var toTerawatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / new BigInteger("1000000000000000000000000000000000000000"));
+            energyText.text = toTerawatt.ToString() + " terawatt";
         }
         else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) >= new BigInteger("1000000000000000000000000000000000000000000") && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < new BigInteger("1000000000000000000000000000000000000000000000"))
         {
@@ -816,26 +816,24 @@ public class GameManager : MonoBehaviour
         totalGainedOffline = seconds * energyCountThatGainedInOneSec / 2;
 
         Debug.LogWarning("EnergyCountThatGainedInOneSec:" + energyCountThatGainedInOneSec);
-        var convertedDouble = new BigInteger((long)totalGainedOffline);
+        var gainedOfflineEnergy = new BigInteger((long)totalGainedOffline);
 
-        Debug.LogWarning("gainedOffline:" + convertedDouble);
+        Debug.LogWarning("gainedOffline:" + gainedOfflineEnergy);
 
-        PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + convertedDouble).ToString());
-        PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) + convertedDouble).ToString());
+        PlayerPrefs.SetString("TotalEnergy", (new BigInteger(PlayerPrefs.GetString("TotalEnergy")) + gainedOfflineEnergy).ToString());
+        PlayerPrefs.SetString("TotalGainedEnergy", (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) + gainedOfflineEnergy).ToString());
         if ((int)totalGainedOffline == 0)
         {
             return;
         }
         comeBackBonusPanel.SetActive(true);
-        comeBackBonusPanel.transform.GetChild(0).GetComponent<Text>().text = "You got " + convertedDouble + " energy from being offline!";
+        comeBackBonusPanel.transform.GetChild(0).GetComponent<Text>().text = "You got " + gainedOfflineEnergy + " energy from being offline!";
         UpgradeManager.instance.AnimateSpinner();
     }
     private void OnApplicationQuit()
     {
-        float seconds = 0f;
-        seconds = spinnerRotatingTime;
         Debug.LogWarning("SPINNER ROTATING TIME:" + spinnerRotatingTime);
-        PlayerPrefs.SetFloat("LastQuitTime", seconds);
+        PlayerPrefs.SetFloat("LastQuitTime", spinnerRotatingTime);
     }
 
     public void RestartGame()
@@ -897,8 +895,8 @@ public class GameManager : MonoBehaviour
     public void InitializeRestartPanel()
     {
         restartPanel.SetActive(true);
-        var clearRestartPanel = restartPanel.transform.GetChild(0).GetComponent<Text>();
-        clearRestartPanel.text = "You will get %" + restartBonus + " bonus if you choose to restart now. \n Current bonus: %" + new BigInteger(PlayerPrefs.GetString("RestartBonus"));
+        var restartPanelText = restartPanel.transform.GetChild(0).GetComponent<Text>();
+        restartPanelText.text = "You will get %" + restartBonus + " bonus if you choose to restart now. \n Current bonus: %" + new BigInteger(PlayerPrefs.GetString("RestartBonus"));
     }
 
     public void ChangeMySpinner()
