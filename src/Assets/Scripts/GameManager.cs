@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour
     public Text totalPlazmaTxt, totalEnergyText;
     public BigInteger restartBonus;
     private int directionOfSpinner;
-    float rotationsPerSecond = 360f;
+    float degreesPerRotation = 360f;
     public bool isSwiped;
     private bool canUpdateSpeed;
     private int swipeCounter;
@@ -459,7 +459,7 @@ public class GameManager : MonoBehaviour
             rpm = Mathf.Lerp(currentRPM, 0, t);
             if (RandomPowerUpGenerator.instance.isX5ForceActive)
             {
-                gained += (speed / 360f) * energyMultiplier * RandomPowerUpGenerator.instance.x5ForceMultiplier * Time.deltaTime * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
+                gained += (speed / degreesPerRotation) * energyMultiplier * RandomPowerUpGenerator.instance.x5ForceMultiplier * Time.deltaTime * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
 
                 if (gained >= 1f)
                 {
@@ -474,7 +474,7 @@ public class GameManager : MonoBehaviour
             }
             else if (RandomPowerUpGenerator.instance.isTitaniumBearingsActive)
             {
-                gained += (speed / 360f) * energyMultiplier * RandomPowerUpGenerator.instance.titaniumBearingsMultiplier * Time.deltaTime * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
+                gained += (speed / degreesPerRotation) * energyMultiplier * RandomPowerUpGenerator.instance.titaniumBearingsMultiplier * Time.deltaTime * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
 
                 if (gained >= 1f)
                 {
@@ -489,7 +489,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                gained += (speed / 360f) * energyMultiplier * Time.deltaTime * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
+                gained += (speed / degreesPerRotation) * energyMultiplier * Time.deltaTime * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
 
                 if (gained >= 1f)
                 {
@@ -812,7 +812,7 @@ public class GameManager : MonoBehaviour
         }
 
         var seconds = PlayerPrefs.GetFloat("LastQuitTime");
-        var energyCountThatGainedInOneSec = ((instance.speed / 360f) * instance.energyMultiplier) * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f) + (long.Parse(PlayerPrefs.GetString("RestartBonus"))) / 100f * (instance.speed / 360f) * instance.energyMultiplier * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
+        var energyCountThatGainedInOneSec = ((instance.speed / degreesPerRotation) * instance.energyMultiplier) * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f) + (long.Parse(PlayerPrefs.GetString("RestartBonus"))) / 100f * (instance.speed / degreesPerRotation) * instance.energyMultiplier * PlazmaMarketManager.instance.earn4XMultiplier * PlazmaMarketManager.instance.earn50XMultiplier * PlayerPrefs.GetFloat("ForceUpgradeMultiplier", 1f);
         totalGainedOffline = seconds * energyCountThatGainedInOneSec / 2;
 
         Debug.LogWarning("EnergyCountThatGainedInOneSec:" + energyCountThatGainedInOneSec);
