@@ -700,7 +700,7 @@ public class GameManager : MonoBehaviour
     {
         if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000)
         {
-            var toYoctowatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / 1000);
+            var toYoctowatt = (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) / YOCTO_WATT);
             energyText.text = toYoctowatt.ToString() + " yoctowatt";
         }
         else if (new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) >= YOCTO_WATT * 1000 && new BigInteger(PlayerPrefs.GetString("TotalGainedEnergy")) < YOCTO_WATT * 1000000)
