@@ -71,15 +71,15 @@ public class UpgradeManager : MonoBehaviour
 
     private void FindForceUpgradeMultiplier(int tempUpgradeMultiplier)
     {
-        int modValue = PlayerPrefs.GetInt("ForceLevel") / 10;
+        int tier = PlayerPrefs.GetInt("ForceLevel") / 10;
 
-        if (modValue == 0) //Level under 10
+        if (tier == 0) //Level under 10
         {
-            modValue = 1;
+            tier = 1;
         }
 
         float prevForceMultiplier = forceUpgradeMultiplier;
-        forceUpgradeMultiplier = ((modValue / 10f) * PlayerPrefs.GetInt("ForceLevel") + 1);
+        forceUpgradeMultiplier = ((tier / 10f) * PlayerPrefs.GetInt("ForceLevel") + 1);
         PlayerPrefs.SetFloat("ForceUpgradeMultiplier", forceUpgradeMultiplier * tempUpgradeMultiplier); //TEMP -> 2 if scaling up the game level (every 10 levels level up)
 
         GameManager.instance.currentSelectedSpinnerReferance.spinner_Force += forceUpgradeMultiplier - prevForceMultiplier;
@@ -87,15 +87,15 @@ public class UpgradeManager : MonoBehaviour
 
     private void FindMomentumUpgradeMultiplier(int tempMomentumMultiplier)
     {
-        int modValue = PlayerPrefs.GetInt("MomentumLevel") / 10;
+        int tier = PlayerPrefs.GetInt("MomentumLevel") / 10;
 
-        if(modValue == 0) //Level under 10
+        if(tier == 0) //Level under 10
         {
-            modValue = 1;
+            tier = 1;
         }
 
         float prevMomentumMultiplier = momentumUpgradeMultiplier;
-        momentumUpgradeMultiplier = ((modValue / 10f) * PlayerPrefs.GetInt("MomentumLevel"));
+        momentumUpgradeMultiplier = ((tier / 10f) * PlayerPrefs.GetInt("MomentumLevel"));
         float calculatedMultiplier = momentumUpgradeMultiplier - prevMomentumMultiplier;
         if(tempMomentumMultiplier == 2) //Level up by 10x - if level equals 10, 20, 30...
         {
@@ -113,15 +113,15 @@ public class UpgradeManager : MonoBehaviour
 
     private void FindResistanceUpgradeMultiplier(int tempUpgradeMultiplier)
     {
-        int modValue = PlayerPrefs.GetInt("ResistanceLevel") / 10;
+        int tier = PlayerPrefs.GetInt("ResistanceLevel") / 10;
 
-        if (modValue == 0) //Level under 10 = 0
+        if (tier == 0) //Level under 10 = 0
         {
-            modValue = 1;
+            tier = 1;
         }
 
         float prevResistanceMultiplier = resistanceUpgradeMultiplier;
-        resistanceUpgradeMultiplier = ((modValue / 10f) * PlayerPrefs.GetInt("ResistanceLevel") + 10);
+        resistanceUpgradeMultiplier = ((tier / 10f) * PlayerPrefs.GetInt("ResistanceLevel") + 10);
         float calculatedMultiplier = resistanceUpgradeMultiplier - prevResistanceMultiplier;
         if(tempUpgradeMultiplier == 2) //Level up by 10x
         {
