@@ -106,9 +106,7 @@ public class UpgradeManager : MonoBehaviour
             PlayerPrefs.SetFloat("MomentumUpgradeMultiplier", momentumUpgradeMultiplier);
         }
         
-        #region NEW LOG
         GameManager.instance.currentSelectedSpinnerReferance.spinner_Momentum += 36 * (PlayerPrefs.GetInt("MomentumLevel"));
-        #endregion
     }
 
     private void FindResistanceUpgradeMultiplier(int tempUpgradeMultiplier)
